@@ -6,9 +6,20 @@ using System.IO;
 
 namespace Microsoft.Office.Interop.Outlook
 {
-    public enum OlItemType { olMailItem }
-    public enum OlAttachmentType { olEmbeddeditem }
-    public enum OlBodyFormat { olFormatPlain }
+    public enum OlItemType
+    {
+        olMailItem
+    }
+
+    public enum OlAttachmentType
+    {
+        olEmbeddeditem
+    }
+
+    public enum OlBodyFormat
+    {
+        olFormatPlain
+    }
 
     public class ApplicationClass
     {
