@@ -97,7 +97,7 @@ namespace PluginExeNET
                     // without a trailing backslash; an empty folder gives a path starting with
                     // "\".
                     string strAttachArgs = pdfPath + "\\" + pdfFile;
-                    mailItem.Attachments.Add(strAttachArgs, Microsoft.Office.Interop.Outlook.OlAttachmentType.olEmbeddeditem, 1, Path.GetFileNameWithoutExtension(pdfFile));
+                    mailItem.Attachments.Add(strAttachArgs, Microsoft.Office.Interop.Outlook.OlAttachmentType.olByValue, 1, Path.GetFileNameWithoutExtension(pdfFile));
                     mailItem.To = "email@domain.com";
                     mailItem.Subject = "eDocPrintPro Plugin SDK sample e-mail";
                     mailItem.BodyFormat = Microsoft.Office.Interop.Outlook.OlBodyFormat.olFormatPlain;

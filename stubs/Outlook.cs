@@ -13,7 +13,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     public enum OlAttachmentType
     {
-        olEmbeddeditem
+        olByValue
     }
 
     public enum OlBodyFormat
