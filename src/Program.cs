@@ -38,8 +38,7 @@ namespace PluginExeNET
             {
                 if (printerName == "") return;
                 Port ePort = new Port();
-                short printersCount = ePort.GetPrintersCount();
-                if (printersCount == 0)
+                if (ePort.GetPrintersCount() == 0)
                 {
                     MessageBox.Show("Cannot detect <eDocPrintPro> printers. The installation is canceled.");
                     return ;
@@ -75,8 +74,7 @@ namespace PluginExeNET
                 try
                 {
                     Port ePort2 = new Port();
-                    short printersCount2 = ePort2.GetPrintersCount();
-                    if (printersCount2 != 0)
+                    if (ePort2.GetPrintersCount() != 0)
                     {
                         // Removal errors, including a missing file or an unknown printer, are
                         // swallowed silently.
