@@ -73,12 +73,12 @@ namespace PluginExeNET
                 if (printerName == "") return;
                 try
                 {
-                    Port ePort2 = new Port();
-                    if (ePort2.GetPrintersCount() != 0)
+                    Port ePort = new Port();
+                    if (ePort.GetPrintersCount() != 0)
                     {
                         // Removal errors, including a missing file or an unknown printer, are
                         // swallowed silently.
-                        File.Delete(GetIniPath(ePort2, printerName)); // Delete **.ini** from disk
+                        File.Delete(GetIniPath(ePort, printerName)); // Delete **.ini** from disk
                     }
                 }
                 catch {}
