@@ -94,8 +94,8 @@ namespace PluginExeNET
                     // The attachment path is built by plain concatenation, so /FOLDER is expected
                     // without a trailing backslash; an empty folder gives a path starting with
                     // "\".
-                    string strAttachArgs = pdfPath + "\\" + pdfFile;
-                    mailItem.Attachments.Add(strAttachArgs, Microsoft.Office.Interop.Outlook.OlAttachmentType.olByValue, 1, Path.GetFileNameWithoutExtension(pdfFile));
+                    string attachmentPath = pdfPath + "\\" + pdfFile;
+                    mailItem.Attachments.Add(attachmentPath, Microsoft.Office.Interop.Outlook.OlAttachmentType.olByValue, 1, Path.GetFileNameWithoutExtension(pdfFile));
                     mailItem.To = "email@domain.com";
                     mailItem.Subject = "eDocPrintPro Plugin SDK sample e-mail";
                     mailItem.BodyFormat = Microsoft.Office.Interop.Outlook.OlBodyFormat.olFormatPlain;
