@@ -41,7 +41,7 @@ namespace PluginExeNET
                 if (ePort.GetPrintersCount() == 0)
                 {
                     MessageBox.Show("Cannot detect <eDocPrintPro> printers. The installation is canceled.");
-                    return ;
+                    return;
                 }
                 string iniPath = GetIniPath(ePort, printerName); // Get plugin **.ini** full path
                 // An empty install folder means the printer was not resolved, so nothing is
